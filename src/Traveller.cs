@@ -135,7 +135,7 @@ public abstract class Traveller : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		if (!(GameManager.GameState == GameState.Started || GameManager.GameState == GameState.Concluded))
+		if (!(GameManager.GameState == GameState.Play || GameManager.GameState == GameState.Concluded))
 		{
 			return;
 		}
@@ -179,15 +179,15 @@ public abstract class Traveller : MonoBehaviour
 			return;
         }
 		// This relies on the arrow Item values being in the same order as the Direction values.
-		if ((int)block >= (int)Item.NorthArrow && (int)block <= (int)Item.WestArrow)
+		if ((int)block >= (int)Item.ArrowNorth && (int)block <= (int)Item.ArrowWest)
 		{
 			ChangeDirection((Direction)block);
 		}
-		else if ((int)block >= (int)Item.NorthGoal && (int)block <= (int)Item.WestGoal)
+		else if ((int)block >= (int)Item.GoalNorth && (int)block <= (int)Item.GoalWest)
 		{
 			Goal();
 		}
-		else if ((int)block >= (int)Item.NorthSpikes && (int)block <= (int)Item.WestSpikes)
+		else if ((int)block >= (int)Item.HoleNorth && (int)block <= (int)Item.HoleWest)
 		{
 			Spikes();
 		}

@@ -23,7 +23,7 @@ namespace Com.Google.Android.Gms.Games.Stats
         /// forceReload asks for fresh data instead of a cached result. The call returns a pending
         /// result rather than the stats themselves.
         /// </summary>
-        Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient apiClient, bool forceReload);
+        Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResult> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient apiClient, bool forceReload);
     }
 
     /// <summary>
