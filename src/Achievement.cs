@@ -6,36 +6,32 @@ using Core;
 /// </summary>
 public static class Achievement
 {
+    static void UnlockAt(int count, int threshold, string achievement)
+    {
+        if (count >= threshold)
+        {
+            GameServices.UnlockAchievement(achievement);
+        }
+    }
+
     public static void Unlock_FoxUpgradeAchievements(int unlockedFox)
     {
-        if (unlockedFox >= PlayerProfile.MaxUnlockedFox)
-        {
-            GameServices.UnlockAchievement(EM_GPGSIds.achievement_maxed_out_fox);
-        }
+        UnlockAt(unlockedFox, PlayerProfile.MaxUnlockedFox, EM_GPGSIds.achievement_maxed_out_fox);
     }
 
     public static void Unlock_SizeUpgradeAchievements(int unlockedSize)
     {
-        if (unlockedSize >= PlayerProfile.MaxUnlockedSize)
-        {
-            GameServices.UnlockAchievement(EM_GPGSIds.achievement_maxed_out_board_size);
-        }
+        UnlockAt(unlockedSize, PlayerProfile.MaxUnlockedSize, EM_GPGSIds.achievement_maxed_out_board_size);
     }
 
     public static void Unlock_SpikesUpgradeAchievements(int unlockedSpikes)
     {
-        if (unlockedSpikes >= PlayerProfile.MaxUnlockedSpikes)
-        {
-            GameServices.UnlockAchievement(EM_GPGSIds.achievement_maxed_out_spikes);
-        }
+        UnlockAt(unlockedSpikes, PlayerProfile.MaxUnlockedSpikes, EM_GPGSIds.achievement_maxed_out_spikes);
     }
 
     public static void Unlock_OnlineSlotsUpgradeAchievements(int unlockedOnlineSlots)
     {
-        if (unlockedOnlineSlots >= PlayerProfile.MaxUnlockedOnlineSlots)
-        {
-            GameServices.UnlockAchievement(EM_GPGSIds.achievement_maxed_out_defending_slots);
-        }
+        UnlockAt(unlockedOnlineSlots, PlayerProfile.MaxUnlockedOnlineSlots, EM_GPGSIds.achievement_maxed_out_defending_slots);
     }
 
     /// <summary>
@@ -43,30 +39,12 @@ public static class Achievement
     /// </summary>
     public static void Unlock_Defend_Achievements(int defends)
     {
-        if (defends >= 1)
-        {
-            GameServices.UnlockAchievement(EM_GPGSIds.achievement_successful_defend);
-        }
-        if (defends >= 10)
-        {
-            GameServices.UnlockAchievement(EM_GPGSIds.achievement_10_successful_defends);
-        }
-        if (defends >= 20)
-        {
-            GameServices.UnlockAchievement(EM_GPGSIds.achievement_20_successful_defends);
-        }
-        if (defends >= 50)
-        {
-            GameServices.UnlockAchievement(EM_GPGSIds.achievement_50_successful_defends);
-        }
-        if (defends >= 100)
-        {
-            GameServices.UnlockAchievement(EM_GPGSIds.achievement_100_successful_defends);
-        }
-        if (defends >= 200)
-        {
-            GameServices.UnlockAchievement(EM_GPGSIds.achievement_200_successful_defends);
-        }
+        UnlockAt(defends, 1, EM_GPGSIds.achievement_successful_defend);
+        UnlockAt(defends, 10, EM_GPGSIds.achievement_10_successful_defends);
+        UnlockAt(defends, 20, EM_GPGSIds.achievement_20_successful_defends);
+        UnlockAt(defends, 50, EM_GPGSIds.achievement_50_successful_defends);
+        UnlockAt(defends, 100, EM_GPGSIds.achievement_100_successful_defends);
+        UnlockAt(defends, 200, EM_GPGSIds.achievement_200_successful_defends);
     }
 
     /// <summary>
