@@ -14,8 +14,9 @@ public class GridMap : ISerializationCallbackReceiver
 
     public void OnBeforeSerialize()
     {
-        int width = mapLayout.GetLength(0);
-        int height = mapLayout.GetLength(1);
+        // A layout never assigned is saved with no rows.
+        int width = mapLayout?.GetLength(0) ?? 0;
+        int height = mapLayout?.GetLength(1) ?? 0;
 
         int totalLength = width * height;
         flatMapLayout = new int[totalLength];
@@ -33,6 +34,11 @@ public class GridMap : ISerializationCallbackReceiver
     {
         int totalLength = flatMapLayout.Length;
         int rows = this.rows;
+        if (rows == 0)
+        {
+            mapLayout = new int[0, 0];
+            return;
+        }
         // Assumes the flat length is an exact multiple of rows.
         int columns = totalLength / rows;
 

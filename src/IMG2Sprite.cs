@@ -54,6 +54,7 @@ public class IMG2Sprite : MonoBehaviour
 
             if (tex.LoadImage(fileData))
                 return tex;
+            Destroy(tex);
         }
         return null;
     }

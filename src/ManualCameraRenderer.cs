@@ -20,8 +20,8 @@ public class ManualCameraRenderer : MonoBehaviour
  
     void Update()
     {
-        // Dividing by timeScale counts unscaled time.
-        elapsed += Time.deltaTime / Time.timeScale;
+        // Unscaled time, so it goes on drawing while time is paused.
+        elapsed += Time.unscaledDeltaTime;
  
         // At fps 10 a frame is drawn once more than 0.1 s has accumulated.
         if( elapsed > 1f / fps )

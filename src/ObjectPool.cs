@@ -158,6 +158,7 @@ public class ObjectPool : MonoBehaviour
         {
             boards = DownloadHandlerAssetBundle.GetContent(www);
         }
+        www.Dispose();
     }
 
     IEnumerator GetAuthToken()
@@ -181,6 +182,7 @@ public class ObjectPool : MonoBehaviour
             var jwtAuth = JsonUtility.FromJson<JwtAuth>(request.downloadHandler.text);
             GameManager.AuthToken = jwtAuth.jwt;
         }
+        request.Dispose();
     }
 
     void Awake()

@@ -293,6 +293,13 @@ public class SceneTests
         Engine.Run(1f);
         Assert.False(camera.enabled);
         Assert.InRange(camera.renderedFrames, 8, 10);
+
+        // Paused, it goes on drawing by unscaled time, and after play resumes too.
+        Time.timeScale = 0;
+        Engine.Run(1f);
+        Time.timeScale = 1;
+        Engine.Run(1f);
+        Assert.InRange(camera.renderedFrames, 24, 30);
     }
 
     [Fact]
@@ -316,6 +323,7 @@ public class SceneTests
 
         var grid = new GridMap { mapLayout = new[,] { { 1, 2, 3 }, { 4, 5, 6 } } };
         Assert.Equal(grid.mapLayout, JsonUtility.FromJson<GridMap>(JsonUtility.ToJson(grid)).mapLayout);
+        Assert.Empty(JsonUtility.FromJson<GridMap>(JsonUtility.ToJson(new GridMap())).mapLayout);
 
         var prices = new DictionaryOfStringAndInt { [Item.FoxEast] = 30, [Item.Empty] = 100 };
         Assert.Equal(prices, JsonUtility.FromJson<DictionaryOfStringAndInt>(JsonUtility.ToJson(prices)));

@@ -10,7 +10,7 @@ namespace UnityEngine.Networking
     {
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
@@ -66,6 +66,15 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation Send()
         {
             return SendWebRequest();
+        }
+
+        /// <summary>
+        /// Releases the request's handlers, as Unity does by default.
+        /// </summary>
+        public void Dispose()
+        {
+            uploadHandler = null;
+            downloadHandler = null;
         }
     }
 

@@ -56,6 +56,13 @@ namespace UnityEngine
             return clone;
         }
 
+        /// <summary>
+        /// Frees an asset's native memory in Unity; here its memory is managed, so nothing is left to free.
+        /// </summary>
+        public static void Destroy(Object obj)
+        {
+        }
+
         public static T FindObjectOfType<T>() where T : Object
         {
             return FindObjectsOfType<T>().FirstOrDefault();

@@ -99,9 +99,11 @@ namespace UnityEngine
     public static class Time
     {
         public static float time;
-        public static float deltaTime = 0.02f;
+        public static float unscaledDeltaTime = 0.02f;
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
+
+        public static float deltaTime => unscaledDeltaTime * timeScale;
     }
 
     public class WaitForSeconds
