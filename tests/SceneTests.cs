@@ -325,9 +325,9 @@ public class SceneTests
         Assert.Equal(grid.mapLayout, JsonUtility.FromJson<GridMap>(JsonUtility.ToJson(grid)).mapLayout);
         Assert.Empty(JsonUtility.FromJson<GridMap>(JsonUtility.ToJson(new GridMap())).mapLayout);
 
-        var prices = new DictionaryOfStringAndInt { [Item.FoxEast] = 30, [Item.Empty] = 100 };
-        Assert.Equal(prices, JsonUtility.FromJson<DictionaryOfStringAndInt>(JsonUtility.ToJson(prices)));
-        Assert.ThrowsAny<Exception>(() => JsonUtility.FromJson<DictionaryOfStringAndInt>("{\"keys\":[21],\"values\":[30,100]}"));
+        var prices = new DictionaryOfItemAndInt { [Item.FoxEast] = 30, [Item.Empty] = 100 };
+        Assert.Equal(prices, JsonUtility.FromJson<DictionaryOfItemAndInt>(JsonUtility.ToJson(prices)));
+        Assert.ThrowsAny<Exception>(() => JsonUtility.FromJson<DictionaryOfItemAndInt>("{\"keys\":[21],\"values\":[30,100]}"));
     }
 
     [Fact]

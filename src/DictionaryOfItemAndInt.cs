@@ -7,6 +7,6 @@ using Core;
 /// int.
 /// </summary>
 [System.Serializable]
-public class DictionaryOfStringAndInt : SerializableDictionary<Item, int>
+public class DictionaryOfItemAndInt : SerializableDictionary<Item, int>
 {
 }
