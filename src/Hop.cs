@@ -27,7 +27,7 @@ public class Hop : Traveller
 	public override void Spikes()
 	{
 		HopCount--;
-		ObjectPool.Instance.SpawnFromPool("Pop", new Vector3((int)this.CurrentGrid.x, 0, (int)this.CurrentGrid.y), Vector3.zero);
+		ObjectPool.Instance.SpawnFromPool("Pop", new Vector3(this.CurrentGrid.x, 0, this.CurrentGrid.y), Vector3.zero);
 		GameManager.Board.HopHit();
 		base.Spikes();
 	}

@@ -18,7 +18,7 @@ public abstract class Traveller : MonoBehaviour
 	{
 		// A tile counts as reached within one step plus 0.05, so a fast mover cannot skip past the
 		// centre.
-		DistanceThreshold = (Speed) + 0.05f;
+		DistanceThreshold = Speed + 0.05f;
 		Origin.x = (int)transform.position.x;
 		Origin.z = (int)transform.position.z;
 		TurnModel();
@@ -173,21 +173,21 @@ public abstract class Traveller : MonoBehaviour
 
     public void BlockActions(Vector3 pos, Item block)
     {
-		if ((int)block == (int)Item.Empty)
+		if (block == Item.Empty)
         {
 			// don't do anything, no block in the grid
 			return;
         }
 		// This relies on the arrow Item values being in the same order as the Direction values.
-		if ((int)block >= (int)Item.ArrowNorth && (int)block <= (int)Item.ArrowWest)
+		if (block >= Item.ArrowNorth && block <= Item.ArrowWest)
 		{
 			ChangeDirection((Direction)block);
 		}
-		else if ((int)block >= (int)Item.GoalNorth && (int)block <= (int)Item.GoalWest)
+		else if (block >= Item.GoalNorth && block <= Item.GoalWest)
 		{
 			Goal();
 		}
-		else if ((int)block >= (int)Item.HoleNorth && (int)block <= (int)Item.HoleWest)
+		else if (block >= Item.HoleNorth && block <= Item.HoleWest)
 		{
 			Spikes();
 		}
@@ -310,15 +310,15 @@ public abstract class Traveller : MonoBehaviour
 	public bool CollisionDetected(Vector3 pos)
 	{
 		bool trapped = false;
-		if (GetBlockInDirection(CurrentGrid, (Direction)((((int)Direction + 1) % 4))) != Item.Wall)
+		if (GetBlockInDirection(CurrentGrid, (Direction)(((int)Direction + 1) % 4)) != Item.Wall)
 		{
 			Direction = Direction + 1;
 		}
-		else if (GetBlockInDirection(CurrentGrid, (Direction)((((int)Direction + 3) % 4))) != Item.Wall)
+		else if (GetBlockInDirection(CurrentGrid, (Direction)(((int)Direction + 3) % 4)) != Item.Wall)
 		{
 			Direction = Direction + 3;
 		}
-		else if (GetBlockInDirection(CurrentGrid, (Direction)((((int)Direction + 2) % 4))) != Item.Wall)
+		else if (GetBlockInDirection(CurrentGrid, (Direction)(((int)Direction + 2) % 4)) != Item.Wall)
 		{
 			Direction = Direction + 2;
 		}
