@@ -33,7 +33,6 @@ public class GridMap : ISerializationCallbackReceiver
     public void OnAfterDeserialize()
     {
         int totalLength = flatMapLayout.Length;
-        int rows = this.rows;
         if (rows == 0)
         {
             mapLayout = new int[0, 0];

@@ -233,7 +233,7 @@ public class ObjectPool : MonoBehaviour
         GameManager.Profile = new Core.PlayerProfile();
 
         GameServices.Init();
-        var isInit = InAppPurchasing.IsInitialized();
+        InAppPurchasing.IsInitialized();
         GameManager.Profile.Load();
     }
 
